@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class NoInternetPopupControl : PopupControl
+{
+  public static NoInternetPopupControl instance;
+
+  void Awake()
+  {
+    instance = this;
+  }
+
+  protected override void OnEnable()
+  {
+    base.OnEnable();
+    visibilityChanged += isVisible =>
+    {
+      if (!isVisible)
+      {
+        CustomAnalyt.VideoCall("noInternetClose");
+
+        InterstitialManager.ShowInterstitial();
+      }
+      else
+      {
+        CustomAnalyt.NoInternet();
+      }
+    };
+  }
+
+  protected override void OnDisable()
+  {
+    base.OnDisable();
+    visibilityChanged -= isVisible =>
+    {
+      if (!isVisible)
+      {
+        CustomAnalyt.VideoCall("noInternetClose");
+
+        InterstitialManager.ShowInterstitial();
+      }
+      else
+      {
+        CustomAnalyt.NoInternet();
+      }
+    };
+  }
+}

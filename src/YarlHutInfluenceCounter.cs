@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Holds no logic.
+/// </summary>
+public class YarlHutInfluenceCounter : MonoBehaviour {
+   
+}
