@@ -1,6 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+    /// <summary>
+    /// Run after a purchase has been paid for.
+    /// </summary>
+    public delegate void HutPurchaseResult();
+
 /// <summary>
 /// Shared buy logic: shows each resource's cost against the current stock and spends it on
 /// purchase.

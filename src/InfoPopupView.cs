@@ -1,6 +1,16 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+    /// <summary>
+    /// Raised when the info popup's upgrade button is clicked.
+    /// </summary>
+    public delegate void UpgradeButtonClick();
+
+    /// <summary>
+    /// Raised when the info popup's pick-up button is clicked.
+    /// </summary>
+    public delegate void PickUpButtonClick();
+
 /// <summary>
 /// Info popup view: name, description, storage filling and upgrade/pickup buttons.
 /// </summary>

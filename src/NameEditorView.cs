@@ -1,6 +1,16 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+    /// <summary>
+    /// Raised when the edit button or the user's row is clicked.
+    /// </summary>
+    public delegate void EditButtonClick();
+
+    /// <summary>
+    /// Raised when the accept button is clicked, with the typed name.
+    /// </summary>
+    public delegate void AcceptButtonClick(string newName);
+
 /// <summary>
 /// Name editor view; visibility swaps the edit button with the input field and accept button.
 /// </summary>

@@ -1,6 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+    /// <summary>
+    /// Raised when a popup's close button is clicked.
+    /// </summary>
+    public delegate void CloseButtonClick();
+
 /// <summary>
 /// Base popup view; subclasses supply the show/hide animation.
 /// </summary>

@@ -2,6 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+    /// <summary>
+    /// Carries the influence a yarl hut adds.
+    /// </summary>
+    public delegate void InfluenceAdd(float influence);
+
 /// <summary>
 /// Chief's hall: once built, it adds influence every second from a quadratic in its level.
 /// </summary>
