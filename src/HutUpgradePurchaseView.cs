@@ -67,11 +67,10 @@ public class HutUpgradePurchaseView : HutPurchaseView {
                 currParameterText.text = Words.GetWords("rate") + ": " + NumbersConverter.ConvertNumberToString(_model.currentParameterValue, false);
                 nextParameterText.text = Words.GetWords("nextLevel") + ": <color=#a0fe5cff> +" + NumbersConverter.ConvertNumberToString(_model.incrementParameterlValue, false) + "</color>";
             }
-      
-            // The influence bonus is written only on this branch; for type none the text keeps its
-            // old value.
-            influenceBonusText.text = "+ " + _model.influenceBonus;
         }
+
+        // Every purchase shows its own influence bonus.
+        influenceBonusText.text = "+ " + _model.influenceBonus;
 
         preview = Instantiate(_model.hutPreview, previewParent).GetComponent<RectTransform>();
         

@@ -51,6 +51,7 @@ public class RatingPanelControl : PopupControl
 
 	public void ShowPanel()
 	{
+		CustomAnalyt.RatingOpened();
 		Show();
 		LoadData();
 	}
@@ -130,9 +131,9 @@ public class RatingPanelControl : PopupControl
 				shortDic.Add(i, pdl[i]);
 			}
 
-			// With defaults and user at place 20 this adds 18 to 22; it assumes at least
-			// placesAfterUser entries follow the user in the list.
-			for(int i = usersPlace - model.placesBeforeUser; i <= usersPlace + model.placesAfterUser; i++)
+			// With defaults and user at place 20 this adds 18 to 22; the window stops at the last
+			// profile.
+			for(int i = usersPlace - model.placesBeforeUser; i <= Mathf.Min(usersPlace + model.placesAfterUser, pdl.Count - 1); i++)
 			{
 				shortDic.Add(i, pdl[i]);
 			}

@@ -31,56 +31,48 @@ public class StartSceneManager : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		IAP.purchaseFail += delegate(string str) {
-			CustomSceneManager.LoadNextSceneAsync();
-		};
-
-		IAP.purchaseComplete += delegate(string str) {
-			CustomSceneManager.LoadNextSceneAsync();
-		};
-			
-		noInternetPopupControl.visibilityChanged += delegate(bool isVisible) {
-			if(isVisible == false)
-			{
-				CustomSceneManager.LoadNextSceneAsync();
-			}
-		};
-
-		// The loader shows only while the offer popup is hidden.
-		removeAdsPopupControl.visibilityChanged += delegate(bool isVisible) {
-			loader.SetActive(!isVisible);
-		};
-
-		// Pressing the ad's close cross dismisses the offer popup.
-		AMEvents.Ad.CrossClicked += delegate {
-			removeAdsPopupControl.Hide();
-		};
+		IAP.purchaseFail += OnPurchaseEnded;
+		IAP.purchaseComplete += OnPurchaseEnded;
+		noInternetPopupControl.visibilityChanged += OnNoInternetVisibilityChanged;
+		removeAdsPopupControl.visibilityChanged += OnRemoveAdsVisibilityChanged;
+		AMEvents.Ad.CrossClicked += OnCrossClicked;
 	}
 
+	/// <summary>
+	/// Removes exactly the handlers added in OnEnable, so none outlives the start scene.
+	/// </summary>
 	private void OnDisable()
 	{
-		IAP.purchaseFail -= delegate(string str) {
+		IAP.purchaseFail -= OnPurchaseEnded;
+		IAP.purchaseComplete -= OnPurchaseEnded;
+		noInternetPopupControl.visibilityChanged -= OnNoInternetVisibilityChanged;
+		removeAdsPopupControl.visibilityChanged -= OnRemoveAdsVisibilityChanged;
+		AMEvents.Ad.CrossClicked -= OnCrossClicked;
+	}
+
+	private void OnPurchaseEnded(string idPurchase)
+	{
+		CustomSceneManager.LoadNextSceneAsync();
+	}
+
+	private void OnNoInternetVisibilityChanged(bool isVisible)
+	{
+		if(isVisible == false)
+		{
 			CustomSceneManager.LoadNextSceneAsync();
-		};
+		}
+	}
 
-		IAP.purchaseComplete -= delegate(string str) {
-			CustomSceneManager.LoadNextSceneAsync();
-		};
+	// The loader shows only while the offer popup is hidden.
+	private void OnRemoveAdsVisibilityChanged(bool isVisible)
+	{
+		loader.SetActive(!isVisible);
+	}
 
-		noInternetPopupControl.visibilityChanged -= delegate(bool isVisible) {
-			if(isVisible == false)
-			{
-				CustomSceneManager.LoadNextSceneAsync();
-			}
-		};
-
-		removeAdsPopupControl.visibilityChanged -= delegate(bool isVisible) {
-			loader.SetActive(!isVisible);
-		};
-
-		AMEvents.Ad.CrossClicked -= delegate {
-			removeAdsPopupControl.Hide();
-		};
+	// Pressing the ad's close cross dismisses the offer popup.
+	private void OnCrossClicked()
+	{
+		removeAdsPopupControl.Hide();
 	}
 
 	private void LoadNextScene()
