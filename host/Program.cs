@@ -48,8 +48,8 @@ public static class Program
                 break;
             case "pinch":
                 float d = Number(arg);
-                Touches(new Touch { position = new Vector2(440 - d / 2, 960), deltaPosition = new Vector2(-d / 2, 0) },
-                        new Touch { position = new Vector2(640 + d / 2, 960), deltaPosition = new Vector2(d / 2, 0) });
+                Touches(new Touch { position = new Vector2(40 - d / 2, 960), deltaPosition = new Vector2(-d / 2, 0) },
+                        new Touch { position = new Vector2(1040 + d / 2, 960), deltaPosition = new Vector2(d / 2, 0) });
                 break;
             case "wait": Wait(Number(arg)); return;
             case "focus":

@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs 13 and 20 in this process: a completed purchase, which only a test may make, and the small
+/// helpers. Tests of this class share the engine, so they run one at a time.
+/// </summary>
+public class EngineTests
+{
+    public EngineTests()
+    {
+        var dir = Directory.CreateTempSubdirectory("village").FullName;
+        Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(dir, "prefs.json"));
+        Environment.SetEnvironmentVariable("GAME_LEADERBOARD", Path.Combine(dir, "leaderboard.json"));
+    }
+
+    static GameObject Named(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
+
+    [Fact]
+    public void CompletedPurchaseTurnsBannersOffAndRemovesTheButtons()
+    {
+        PlayerPrefs.SetInt("TutorStatus", 1);
+        PlayerPrefs.SetInt("launchesCount", 0);
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        Engine.Run(4);
+        Assert.True(InterstitialManager.hasBanner);
+        Assert.NotNull(Named("removeAds"));
+
+        IAP.instance.ProcessPurchase(new PurchaseEventArgs(IAP.m_Controller.products.WithID("No Ads")));
+        Engine.Flush();
+
+        Assert.False(InterstitialManager.hasBanner);
+        Assert.Null(Named("removeAds"));
+        Assert.Null(Named("beggarRemoveAds"));
+        Assert.Equal(1, PlayerPrefs.GetInt("No Ads"));
+    }
+
+    [Fact]
+    public void SmallHelpersSetTheSpeedTurnPlayTheBuildSoundAndLoadScenes()
+    {
+        if (Named("tap") == null) new GameObject("tap", typeof(NTSound));
+        var speed = new GameObject("speed", typeof(Toggle), typeof(DEBUGChangeSpeedToggle));
+        speed.GetComponent<DEBUGChangeSpeedToggle>().newTimeScale = 10;
+        speed.GetComponent<Toggle>().isOn = true;
+        Assert.Equal(10, Time.timeScale);
+        Time.timeScale = 1;
+
+        var spinner = new GameObject("spinner", typeof(MC_AutoRotate));
+        spinner.GetComponent<MC_AutoRotate>().rotation = new Vector3(0, 0, 90);
+        Engine.Run(1);
+        Assert.Equal(90, spinner.transform.eulerAngles.z, 3);
+
+        var sound = new GameObject("build", typeof(NTSound)).GetComponent<AudioSource>();
+        var effects = new GameObject("hut", typeof(AnimationSoundEffects)).GetComponent<AnimationSoundEffects>();
+        effects.buildSound = sound.GetComponent<NTSound>();
+        effects.PlayBuildSound();
+        Assert.False(sound.isPlaying);
+        effects.allowPlaySound = true;
+        effects.PlayBuildSound();
+        Assert.True(sound.isPlaying);
+
+        Engine.AddScene(0, "first", () => new GameObject("in first"));
+        Engine.AddScene(1, "second", () => new GameObject("in second"));
+        SceneManager.LoadScene(0);
+        CustomSceneManager.LoadNextScene();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Null(Named("in first"));
+        CustomSceneManager.ReloadCurrentScene();
+        Assert.Single(Engine.Objects, o => o.name == "in second");
+        CustomSceneManager.LoadPrevSceneAsync();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Engine.Frame(Engine.FrameTime);
+        Assert.Equal("first", SceneManager.GetActiveScene().name);
+        CustomSceneManager.LoadPrevScene();
+        Assert.NotNull(Named("in first"));
+    }
+}
