@@ -131,8 +131,16 @@ public class DecorativeHutControl : MonoBehaviour
     protected void UpgradeResult()
     {
         modelDecor.level += 1;
-        ResourcesControl.instance.AddResources(ResourceName.influence, modelDecor.parameters.upgradeInfluenceIncrement);
         CustomAnalyt.LevelUpgraded(hutName, modelDecor.level);
+        FinishUpgrade(modelDecor.parameters.upgradeInfluenceIncrement);
+    }
+
+    /// <summary>
+    /// After any upgrade: its influence bonus, the popup closed and the skin of the new level.
+    /// </summary>
+    protected void FinishUpgrade(float influenceIncrement)
+    {
+        ResourcesControl.instance.AddResources(ResourceName.influence, influenceIncrement);
         UpgradePopupControl.instance.Hide();
         UpdateSkin();
     }

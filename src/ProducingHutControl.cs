@@ -151,19 +151,15 @@ public class ProducingHutControl : DecorativeHutControl
     void RateUpgradeResult()
     {
         modelProd.rateLevel += 1;
-        ResourcesControl.instance.AddResources(ResourceName.influence, modelProd.parameters.upgradeRateInfluenceIncrement);
         CustomAnalyt.RateUpgraded(hutName, modelProd.rateLevel);
-        UpgradePopupControl.instance.Hide();
-        UpdateSkin();
+        FinishUpgrade(modelProd.parameters.upgradeRateInfluenceIncrement);
     }
 
     void CapacityUpgradeResult()
     {
         modelProd.capacityLevel += 1;
-        ResourcesControl.instance.AddResources(ResourceName.influence, modelProd.parameters.upgradeCapacityInfluenceIncrement);
         CustomAnalyt.CapacityUpgraded(hutName, modelProd.capacityLevel);
-        UpgradePopupControl.instance.Hide();
-        UpdateSkin();
+        FinishUpgrade(modelProd.parameters.upgradeCapacityInfluenceIncrement);
     }
     #endregion
 }
