@@ -126,7 +126,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -134,11 +134,8 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Vector3 eulerAngles;
 
-        public Transform parent { get { return _parent; } set { SetParent(value); } }
+        public Transform parent { get { return _parent; } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform newParent)
         {
@@ -195,7 +192,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal double resumeAt;
         internal long resumeFrame;
-        internal Coroutine waitingFor;
         internal bool done;
     }
 
@@ -286,7 +282,7 @@ namespace UnityEngine
             foreach (var b in Live<MonoBehaviour>())
                 if (b.live && b.started) Call(b, "Update");
             foreach (var co in coroutines.ToList())
-                if (!co.done && co.waitingFor == null && frame >= co.resumeFrame && time >= co.resumeAt) Step(co);
+                if (!co.done && frame >= co.resumeFrame && time >= co.resumeAt) Step(co);
             foreach (var timer in timers.Where(t => t.at <= time).ToList())
             {
                 timers.Remove(timer);
@@ -449,7 +445,7 @@ namespace UnityEngine
             return co;
         }
 
-        /// <summary>Runs a coroutine to its next yield: null waits a frame, WaitForSeconds game time, a Coroutine its end.</summary>
+        /// <summary>Runs a coroutine to its next yield: null waits a frame, WaitForSeconds that much game time.</summary>
         static void Step(Coroutine co)
         {
             bool more = false;
@@ -459,17 +455,10 @@ namespace UnityEngine
             {
                 co.done = true;
                 coroutines.Remove(co);
-                foreach (var waiting in coroutines.Where(w => w.waitingFor == co).ToList())
-                {
-                    waiting.waitingFor = null;
-                    Step(waiting);
-                }
                 return;
             }
-            var yielded = co.routine.Current;
             co.resumeFrame = frame + 1;
-            co.resumeAt = time + (yielded is WaitForSeconds wait ? wait.seconds : 0);
-            co.waitingFor = yielded is Coroutine inner && !inner.done ? inner : null;
+            co.resumeAt = time + (co.routine.Current is WaitForSeconds wait ? wait.seconds : 0);
         }
 
         internal static void Invoke(MonoBehaviour owner, string methodName, float seconds)
