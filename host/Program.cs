@@ -1,6 +1,7 @@
 // The start: does Unity's part and no more. It registers the two scenes, loads the first and
 // plays them from typed commands, one a line, each a player's touch or time passing.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -63,6 +64,12 @@ public static class Program
         if (hasFocus) Engine.Run(afterTouch);
     }
 
+    /// <summary>The components of a kind on the given objects.</summary>
+    static IEnumerable<T> All<T>(IEnumerable<GameObject> objects) where T : Component
+    {
+        return objects.Select(o => o.GetComponent<T>()).Where(c => c != null);
+    }
+
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
     /// <summary>
@@ -85,7 +92,7 @@ public static class Program
 
     static void Tap(string name)
     {
-        var eventSystem = Engine.Objects.Select(o => o.GetComponent<EventSystem>()).FirstOrDefault(e => e != null);
+        var eventSystem = All<EventSystem>(Engine.Objects).FirstOrDefault();
         if (eventSystem != null && !eventSystem.enabled)
         {
             Console.WriteLine("the UI takes no taps while fingers are on the camera");
@@ -104,7 +111,7 @@ public static class Program
 
     static void Find<T>(string name, Action<T> act) where T : Component
     {
-        var target = Engine.Objects.Where(o => o.name == name && Visible(o)).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+        var target = All<T>(Engine.Objects.Where(o => o.name == name && Visible(o))).FirstOrDefault();
         if (target == null) Console.WriteLine("nothing named " + name + " to touch on screen");
         else act(target);
     }
@@ -124,27 +131,27 @@ public static class Program
     static void Look()
     {
         var shown = Engine.Objects.Where(Visible).ToList();
-        foreach (var text in shown.Select(o => o.GetComponent<Text>()).Where(t => t != null && t.text != "" && t.color.a > 0))
+        foreach (var text in All<Text>(shown).Where(t => t.text != "" && t.color.a > 0))
             Console.WriteLine(text.name + ": " + text.text + Tint(text.color));
-        foreach (var input in shown.Select(o => o.GetComponent<InputField>()).Where(i => i != null))
+        foreach (var input in All<InputField>(shown))
             Console.WriteLine(input.name + ": [" + input.text + "]");
-        foreach (var toggle in shown.Select(o => o.GetComponent<Toggle>()).Where(t => t != null))
+        foreach (var toggle in All<Toggle>(shown))
             Console.WriteLine(toggle.name + ": " + (toggle.isOn ? "on" : "off"));
-        foreach (var slider in shown.Select(o => o.GetComponent<Slider>()).Where(s => s != null))
+        foreach (var slider in All<Slider>(shown))
             Console.WriteLine(slider.name + ": " + slider.value.ToString("0.##"));
-        var buttons = shown.Select(o => o.GetComponent<Button>()).Where(b => b != null && b.IsActive() && b.IsInteractable());
+        var buttons = All<Button>(shown).Where(b => b.IsActive() && b.IsInteractable());
         Console.WriteLine("buttons: " + string.Join(", ", buttons.Select(b => b.name)));
-        var popups = Engine.Objects.Select(o => o.GetComponent<PopupModel>()).Where(p => p != null && p.isVisible);
+        var popups = All<PopupModel>(Engine.Objects).Where(p => p.isVisible);
         Console.WriteLine("open popups: " + string.Join(", ", popups.Select(p => p.name)));
-        foreach (var hut in Engine.Objects.Select(o => o.GetComponent<DecorativeHutView>()).Where(h => h != null))
+        foreach (var hut in All<DecorativeHutView>(Engine.Objects))
             Console.WriteLine("hut " + hut.name + ": " + (hut.buildPlace.activeSelf ? "build place" : "stage " + (Array.FindIndex(hut.skins, s => s.activeSelf) + 1)));
         if (Scenes.arrow != null && Visible(Scenes.arrow.gameObject))
             Console.WriteLine("tutorial arrow on: " + Scenes.arrow.parent.name);
-        foreach (var animator in Engine.Objects.Select(o => o.GetComponent<Animator>()).Where(a => a != null && a.state != null))
+        foreach (var animator in All<Animator>(Engine.Objects).Where(a => a.state != null))
             Console.WriteLine("animation " + animator.name + ": " + animator.state);
-        foreach (var audio in Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(a => a != null))
+        foreach (var audio in All<AudioSource>(Engine.Objects))
             Console.WriteLine("audio " + audio.name + ": volume " + audio.volume.ToString("0.##") + (audio.loop && audio.isPlaying ? ", playing" : ""));
-        var cam = Engine.Objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        var cam = All<Camera>(Engine.Objects).FirstOrDefault();
         if (cam != null)
             Console.WriteLine("camera: " + (Vector2)cam.transform.localPosition + " size " + cam.orthographicSize.ToString("0.##"));
     }
