@@ -249,6 +249,13 @@ public static class Scenes
         return Engine.Objects.Where(o => o.name == name).Select(o => o.GetComponent<NTSound>()).FirstOrDefault(s => s != null);
     }
 
+    /// <summary>The build animation of a hut's skin, as the game sees it: its one event, as the skin appears.</summary>
+    public class BuildAnimation : MonoBehaviour
+    {
+        public AnimationSoundEffects sounds;
+        void OnEnable() { sounds.PlayBuildSound(); }
+    }
+
     /// <summary>A hut: its button, a build place, a skin per stage on the map and a preview per stage among the prefabs.</summary>
     static DecorativeHutControl Hut<TControl, TModel>(HutName hutName, Transform village, Transform prefabs, float x, float y, int stages, NTSound buildSound)
         where TControl : DecorativeHutControl where TModel : DecorativeHutModel
@@ -264,6 +271,7 @@ public static class Scenes
         view.hutButton = hut.GetComponent<CustomButton>();
         view.buildPlace = Comp<Image>(name + "Place", hut.transform).gameObject;
         view.skins = Enumerable.Range(1, stages).Select(i => Inactive(Comp<Image>(name + "Skin" + i, hut.transform).gameObject)).ToArray();
+        foreach (var skin in view.skins) skin.AddComponent<BuildAnimation>().sounds = sounds;
         view.previews = Enumerable.Range(1, stages).Select(i => Rect(name + "Preview" + i, prefabs, 200, 200).gameObject).ToArray();
         foreach (var preview in view.previews) preview.AddComponent<Image>();
         return hut.GetComponent<TControl>();

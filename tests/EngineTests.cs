@@ -57,13 +57,23 @@ public class EngineTests
         Engine.Run(1);
         Assert.Equal(90, spinner.transform.eulerAngles.z, 3);
 
-        var sound = new GameObject("build", typeof(NTSound)).GetComponent<AudioSource>();
-        var effects = new GameObject("hut", typeof(AnimationSoundEffects)).GetComponent<AnimationSoundEffects>();
-        effects.buildSound = sound.GetComponent<NTSound>();
-        effects.PlayBuildSound();
-        Assert.False(sound.isPlaying);
-        effects.allowPlaySound = true;
-        effects.PlayBuildSound();
+        PlayerPrefs.SetInt("TutorStatus", 1);
+        PlayerPrefs.SetInt("launchesCount", 0);
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        Engine.Run(4);
+        var sound = Named("build").GetComponent<AudioSource>();
+        sound.Stop();
+        Named("woodHut").GetComponent<AnimationSoundEffects>().allowPlaySound = false;
+        foreach (var hut in new[] { "woodHut", "stoneHut" })
+        {
+            Assert.False(sound.isPlaying);
+            Named(hut).GetComponent<Button>().onClick.Invoke();
+            Engine.Run(1);
+            Named("buildBuy").GetComponent<Button>().onClick.Invoke();
+            Engine.Run(1);
+            Assert.True(Named(hut + "Skin1").activeSelf);
+        }
         Assert.True(sound.isPlaying);
 
         Engine.AddScene(0, "first", () => new GameObject("in first"));
