@@ -22,14 +22,20 @@ public class EngineTests
 
     static GameObject Named(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
 
-    [Fact]
-    public void CompletedPurchaseTurnsBannersOffAndRemovesTheButtons()
+    /// <summary>The host's scenes, started by a player past the tutorial, until the game scene has loaded.</summary>
+    static void StartAsVeteran()
     {
         PlayerPrefs.SetInt("TutorStatus", 1);
         PlayerPrefs.SetInt("launchesCount", 0);
         Scenes.Register();
         SceneManager.LoadScene(0);
         Engine.Run(4);
+    }
+
+    [Fact]
+    public void CompletedPurchaseTurnsBannersOffAndRemovesTheButtons()
+    {
+        StartAsVeteran();
         Assert.True(InterstitialManager.hasBanner);
         Assert.NotNull(Named("removeAds"));
 
@@ -57,11 +63,7 @@ public class EngineTests
         Engine.Run(1);
         Assert.Equal(90, spinner.transform.eulerAngles.z, 3);
 
-        PlayerPrefs.SetInt("TutorStatus", 1);
-        PlayerPrefs.SetInt("launchesCount", 0);
-        Scenes.Register();
-        SceneManager.LoadScene(0);
-        Engine.Run(4);
+        StartAsVeteran();
         var sound = Named("build").GetComponent<AudioSource>();
         sound.Stop();
         Named("woodHut").GetComponent<AnimationSoundEffects>().allowPlaySound = false;
