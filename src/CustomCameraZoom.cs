@@ -39,12 +39,20 @@ public class CustomCameraZoom : MonoBehaviour
     {
         if (!GameSceneManager.isTutorialCompleted)
         {
-            // Subscribes only when the tutorial is unfinished; the handler is never removed.
-            TutorialStep.tutorialCompleted += ()=> {
-                Debug.Log("tutorial completed in CCZ");
-                CamToMinZoomAndCenter();
-            };
+            // Subscribes only when the tutorial is unfinished; the handler goes with this camera.
+            TutorialStep.tutorialCompleted += OnTutorialCompleted;
         }
+    }
+
+    void OnDestroy()
+    {
+        TutorialStep.tutorialCompleted -= OnTutorialCompleted;
+    }
+
+    void OnTutorialCompleted()
+    {
+        Debug.Log("tutorial completed in CCZ");
+        CamToMinZoomAndCenter();
     }
 
     void CountParameters()

@@ -7,17 +7,18 @@ public class EventSystemManager : MonoBehaviour
 
 	private void OnEnable()
 	{
-		// UI input is off while any finger is on the camera, so pinches and drags do not press
-		// buttons.
-		CameraZoomClass.currentTouchNumber += delegate(int touchNumber) {
-			eventSystem.enabled = (touchNumber == 0);
-		};
+		CameraZoomClass.currentTouchNumber += OnTouchNumberChanged;
 	}
 
 	private void OnDisable()
 	{
-		CameraZoomClass.currentTouchNumber -= delegate(int touchNumber) {
-			eventSystem.enabled = (touchNumber == 0);
-		};
+		CameraZoomClass.currentTouchNumber -= OnTouchNumberChanged;
+	}
+
+	// UI input is off while any finger is on the camera, so pinches and drags do not press
+	// buttons.
+	private void OnTouchNumberChanged(int touchNumber)
+	{
+		eventSystem.enabled = (touchNumber == 0);
 	}
 }

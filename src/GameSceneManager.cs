@@ -69,25 +69,27 @@ public class GameSceneManager : MonoBehaviour
                 control.DeletePrefs();   
 
             // Subscribed before StartTutorial so completion cannot fire with no handler attached.
-            TutorialStep.tutorialCompleted += () =>
-            {
-                Debug.Log("tutorial completed in GSM");
-                isTutorialCompleted = true;
-                isGameStarted = true;
-                TutorialPanelControl.instance.FinishTutorial();
-                removeAdsAnim.Play("Appearing");
-
-                // On the first launch the tutorial ends with an interstitial; on later launches
-                // the other ad call is used.
-                if(ApplicationManager.launchesCount > 1)
-                    InterstitialManager.ShowBeggar();
-                else
-                {
-                    CustomAnalyt.VideoCall("tutorialFinish");
-                    InterstitialManager.ShowInterstitial();
-                }
-            };
+            TutorialStep.tutorialCompleted += OnTutorialCompleted;
             tutorialControl.StartTutorial();
+        }
+    }
+
+    private void OnTutorialCompleted()
+    {
+        Debug.Log("tutorial completed in GSM");
+        isTutorialCompleted = true;
+        isGameStarted = true;
+        TutorialPanelControl.instance.FinishTutorial();
+        removeAdsAnim.Play("Appearing");
+
+        // On the first launch the tutorial ends with an interstitial; on later launches
+        // the other ad call is used.
+        if(ApplicationManager.launchesCount > 1)
+            InterstitialManager.ShowBeggar();
+        else
+        {
+            CustomAnalyt.VideoCall("tutorialFinish");
+            InterstitialManager.ShowInterstitial();
         }
     }
 
@@ -120,5 +122,7 @@ public class GameSceneManager : MonoBehaviour
     {
         // Saved on destroy too, so a scene exit without a focus loss still records the time.
         TimeManager.SaveLaunchTime();
+        // A scene left before the tutorial ends leaves no handler behind.
+        TutorialStep.tutorialCompleted -= OnTutorialCompleted;
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public sealed class HutParametersParser
@@ -210,7 +211,7 @@ public sealed class HutParametersParser
 
     /// <summary>
     /// Missing or non-numeric values become 0 rather than failing, so a typo in config silently
-    /// zeroes a coefficient.
+    /// zeroes a coefficient. Numbers are read with a decimal point whatever the device language.
     /// </summary>
     static float TryParseFloat(Dictionary<string, string> dic, string key)
     {
@@ -221,7 +222,7 @@ public sealed class HutParametersParser
             _out = 0;
             Debug.Log(key + " doesn't parsed");
         }
-        else if (!float.TryParse(_outString, out _out))
+        else if (!float.TryParse(_outString, NumberStyles.Float, CultureInfo.InvariantCulture, out _out))
         {
             _out = 0;
             Debug.Log(key + " doesn't parsed");
@@ -234,7 +235,7 @@ public sealed class HutParametersParser
     {
         float _out;
 
-        if (!float.TryParse(kvp.Value, out _out))
+        if (!float.TryParse(kvp.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out _out))
         {
             _out = 0;
             Debug.Log(kvp + " doesn't parsed");

@@ -41,7 +41,6 @@ public class InternetChecker : MonoBehaviour
 
       if (failed)
       {
-        www.Dispose();
         InternetEnabled = false;
       }
       else if (string.IsNullOrEmpty(www.text))
@@ -52,6 +51,7 @@ public class InternetChecker : MonoBehaviour
       {
         InternetEnabled = true;
       }
+      www.Dispose();
 
       if (InternetEnabled)
       {

@@ -42,56 +42,62 @@ public class InterstitialManager : MonoBehaviour
 
   void OnEnable()
   {
-    IAP.purchaseInProgress += (isProgress) => { purchaseInProgress = isProgress; };
-    IAP.purchaseComplete += (idPurchase) =>
-    {
-      if (idPurchase == "No Ads")
-      {
-        AMEvents.Ad.Banner.DisableAd();
-        hasBanner = false;
-      }
-
-      purchaseInProgress = false;
-    };
-    IAP.purchaseFail += (str) => {
-      purchaseInProgress = false;
-      
-      CustomAnalyt.VideoCall("purchaseFail");
-      ShowInterstitial();
-    };
+    IAP.purchaseInProgress += OnPurchaseInProgress;
+    IAP.purchaseComplete += OnPurchaseComplete;
+    IAP.purchaseFail += OnPurchaseFail;
 
     AMEvents.Ad.Interstitial.Impression += TurnOffMusic;
     AMEvents.Ad.Interstitial.Closed += TurnOnMusic;
-    AMEvents.Ad.Interstitial.Impression += () => { adsInProgress = true; };
-    AMEvents.Ad.Interstitial.Closed += () => { adsInProgress = false; };
+    AMEvents.Ad.Interstitial.Impression += OnAdImpression;
+    AMEvents.Ad.Interstitial.Closed += OnAdClosed;
     AMEvents.Ad.Interstitial.Closed += RememberLastFullscreen;
   }
 
   void OnDisable()
   {
-    IAP.purchaseInProgress -= (isProgress) => { purchaseInProgress = isProgress; };
-    IAP.purchaseComplete -= (idPurchase) =>
-    {
-      if (idPurchase == "No Ads")
-      {
-        AMEvents.Ad.Banner.DisableAd();
-        hasBanner = false;
-      }
-
-      purchaseInProgress = false;
-    };
-    IAP.purchaseFail -= (str) => {
-      purchaseInProgress = false;
-      
-      CustomAnalyt.VideoCall("purchaseFail");
-      ShowInterstitial();
-    };
+    IAP.purchaseInProgress -= OnPurchaseInProgress;
+    IAP.purchaseComplete -= OnPurchaseComplete;
+    IAP.purchaseFail -= OnPurchaseFail;
 
     AMEvents.Ad.Interstitial.Impression -= TurnOffMusic;
     AMEvents.Ad.Interstitial.Closed -= TurnOnMusic;
-    AMEvents.Ad.Interstitial.Impression -= () => { adsInProgress = true; };
-    AMEvents.Ad.Interstitial.Closed -= () => { adsInProgress = false; };
+    AMEvents.Ad.Interstitial.Impression -= OnAdImpression;
+    AMEvents.Ad.Interstitial.Closed -= OnAdClosed;
     AMEvents.Ad.Interstitial.Closed -= RememberLastFullscreen;
+  }
+
+  void OnPurchaseInProgress(bool isProgress)
+  {
+    purchaseInProgress = isProgress;
+  }
+
+  void OnPurchaseComplete(string idPurchase)
+  {
+    if (idPurchase == "No Ads")
+    {
+      AMEvents.Ad.Banner.DisableAd();
+      hasBanner = false;
+    }
+
+    purchaseInProgress = false;
+  }
+
+  void OnPurchaseFail(string str)
+  {
+    purchaseInProgress = false;
+    
+    CustomAnalyt.VideoCall("purchaseFail");
+    ShowInterstitial();
+  }
+
+  void OnAdImpression()
+  {
+    adsInProgress = true;
+  }
+
+  void OnAdClosed()
+  {
+    adsInProgress = false;
   }
 
   public static void RememberLastFullscreen()

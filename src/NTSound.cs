@@ -47,10 +47,14 @@ public class NTSound : MonoBehaviour
 		{
 			float newValue = Mathf.Clamp01(value);
 			PlayerPrefs.SetFloat("sound_volume",newValue);
-			// Changing the sound volume updates every registered sound at once.
-			foreach(var kvp in dictionary)
+			// Changing the sound volume updates every registered sound at once; before any sound
+			// has woken there is none to update.
+			if(dictionary != null)
 			{
-				kvp.Value.audio.volume = newValue * kvp.Value.localVolume;
+				foreach(var kvp in dictionary)
+				{
+					kvp.Value.audio.volume = newValue * kvp.Value.localVolume;
+				}
 			}
 		}
 	}
@@ -85,9 +89,10 @@ public class NTSound : MonoBehaviour
 
 	void OnDestroy()
 	{
-		// Removal is by name, so destroying a duplicate also removes the registered one with that
-		// name.
-		dictionary.Remove(gameObject.name);
+		// Only the registered sound leaves the registry; a destroyed duplicate leaves it alone.
+		NTSound registered;
+		if(dictionary.TryGetValue(gameObject.name, out registered) && registered == this)
+			dictionary.Remove(gameObject.name);
 	}
 
 	public static void PauseAllLoops()

@@ -42,15 +42,22 @@ public class PlayerDataManager : MonoBehaviour {
     {
         firebase.GetProfilesData((val) =>
         {
-            ParseData(val);
-            if (OnSuccess != null) OnSuccess();
+            // Data that fails to parse is a failed load.
+            if (!ParseData(val))
+            {
+                if (OnFail != null) OnFail();
+            }
+            else if (OnSuccess != null) OnSuccess();
         }, (val) =>
         {
             if (OnFail != null) OnFail();
         });
     }
 
-    void ParseData(string data)
+    /// <summary>
+    /// False when the data fails to parse.
+    /// </summary>
+    bool ParseData(string data)
     {
         // The list is reset before parsing, so a parse failure leaves it empty or partly filled
         // rather than stale.
@@ -65,10 +72,12 @@ public class PlayerDataManager : MonoBehaviour {
             }
             AddActualUsersData();
             SortProfiles();
+            return true;
         }
         catch (System.Exception e)
         {
             Debug.LogError(e.Message);
+            return false;
         }
     }
 
@@ -100,8 +109,8 @@ public class PlayerDataManager : MonoBehaviour {
 
     int ProfileComparer(PlayerDataModel x, PlayerDataModel y)
     {
-        // Sorts descending by influence; values are truncated to int before subtracting.
-        return (int)y.totalInfluence - (int)x.totalInfluence;
+        // Sorts descending by influence.
+        return y.totalInfluence.CompareTo(x.totalInfluence);
     }
 
 	/// <summary>

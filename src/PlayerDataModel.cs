@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -23,20 +24,20 @@ public class PlayerDataModel
         uid = newModel.GetField("uid").str;
         playerName = newModel.GetField("playerName").str;
         // On failure totalInfluence stays 0; the value is read as a string field.
-        if(!float.TryParse(newModel.GetField("totalInfluence").str, out totalInfluence))
+        if(!float.TryParse(newModel.GetField("totalInfluence").str, NumberStyles.Float, CultureInfo.InvariantCulture, out totalInfluence))
             Debug.Log("totalInfluence didn't parsed, because it isn't float");
     }
 
     /// <summary>
-    /// Writes influence as a quoted string to match the parser above; example: 12.5 gives
-    /// "totalInfluence" : "12.5".
+    /// Writes influence as a quoted string to match the parser above, with a point whatever the
+    /// device language; example: 12.5 gives "totalInfluence" : "12.5".
     /// </summary>
     public string SaveToJson()
     {
         string uidPart = "\"uid\" : " + "\"" + uid + "\"";
-        // The name is inserted without escaping, so a quote in it changes the JSON.
-        string namePart = "\"playerName\" : " + "\"" + playerName + "\"";
-        string influencePart = "\"totalInfluence\" : " + "\"" + totalInfluence + "\"";
+        // Backslashes and quotes in the name are escaped, so they keep the JSON whole.
+        string namePart = "\"playerName\" : " + "\"" + playerName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+        string influencePart = "\"totalInfluence\" : " + "\"" + totalInfluence.ToString(CultureInfo.InvariantCulture) + "\"";
         return "{\n" + uidPart + ",\n" + namePart + ",\n" + influencePart + "\n}";
     }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
@@ -9,7 +11,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs 13 and 20 in this process: a completed purchase, which only a test may make, and the small
-/// helpers. Tests of this class share the engine, so they run one at a time.
+/// helpers; and what no typed command reaches: objects enabled again, a scene reloaded, another
+/// device language. Tests of this class share the engine, so they run one at a time.
 /// </summary>
 public class EngineTests
 {
@@ -22,15 +25,42 @@ public class EngineTests
 
     static GameObject Named(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name); }
 
+    /// <summary>The host's scenes started, with ads on, by a player with or without the tutorial done.</summary>
+    static void Launch(bool tutorialDone, int launches)
+    {
+        PlayerPrefs.SetInt("TutorStatus", tutorialDone ? 1 : 0);
+        PlayerPrefs.SetInt("launchesCount", launches);
+        PlayerPrefs.SetInt("No Ads", 0);
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+    }
+
     /// <summary>The host's scenes, started by a player past the tutorial, until the game scene has loaded.</summary>
     static void StartAsVeteran()
     {
-        PlayerPrefs.SetInt("TutorStatus", 1);
-        PlayerPrefs.SetInt("launchesCount", 0);
-        Scenes.Register();
-        SceneManager.LoadScene(0);
+        Launch(true, 0);
         Engine.Run(4);
     }
+
+    /// <summary>A player's tap on a button, then half a second, as the host does.</summary>
+    static void Tap(string name)
+    {
+        Named(name).GetComponent<Button>().onClick.Invoke();
+        Engine.Run(0.5f);
+    }
+
+    /// <summary>What the game printed while it played.</summary>
+    static string Printed(Action play)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { play(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
+    static int Count(string output, string text) { return output.Split(text).Length - 1; }
 
     [Fact]
     public void CompletedPurchaseTurnsBannersOffAndRemovesTheButtons()
@@ -92,5 +122,48 @@ public class EngineTests
         Assert.Equal("first", SceneManager.GetActiveScene().name);
         CustomSceneManager.LoadPrevScene();
         Assert.NotNull(Named("in first"));
+    }
+
+    [Fact]
+    public void GameSceneReloadedDuringTheTutorialFinishesItOnce()
+    {
+        Launch(false, 0);
+        Engine.Run(4);
+        CustomSceneManager.ReloadCurrentScene();
+        var output = Printed(() =>
+        {
+            foreach (var step in TutorialTests.steps)
+            {
+                foreach (var tap in step) Tap(tap.Split(' ')[1]);
+                Engine.Run(1);
+            }
+        });
+        Assert.Equal(1, Count(output, "analytics: game.tutorial.finish"));
+        Assert.True(GameSceneManager.isTutorialCompleted);
+        var touchHandlers = (Delegate)typeof(CameraZoomClass).GetField("currentTouchNumber", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(touchHandlers.GetInvocationList());
+    }
+
+    [Fact]
+    public void NumbersAreReadAndWrittenWithAPointWhateverTheDeviceLanguage()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "easy_configs.json"));
+            PlayerPrefs.SetString("gcc_configs", config.Replace("\"wood\": 150", "\"wood\": 150.5"));
+            StartAsVeteran();
+            Assert.Equal(150.5f, ParsedHutsParameters.resourcesInStart[ResourceName.wood]);
+            Assert.Equal(0.5f, ParsedHutsParameters.influenceCoeff.x);
+            var json = new PlayerDataModel("me", "Ulf", 12.5f).SaveToJson();
+            Assert.Contains("\"12.5\"", json);
+            Assert.Equal(12.5f, new PlayerDataModel(json).totalInfluence);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            PlayerPrefs.DeleteKey("gcc_configs");
+        }
     }
 }

@@ -46,6 +46,14 @@ public class ServicesTests
                 Assert.Null(Seen(look, "row1Place"));
             }
         }
+        using (var player = Veteran())
+        {
+            File.WriteAllText(player.settings["GAME_LEADERBOARD"], "{\"p1\":{\"uid\":\"p1\",\"totalInfluence\":\"5\"}}");
+            var output = player.Play("wait 4", "tap openRating", "look");
+            Assert.Contains("analytics: game.rating.fail", output);
+            Assert.DoesNotContain("analytics: game.rating.success", output);
+            Assert.Contains("ratingTryAgain", Seen(Looks(output)[0], "buttons"));
+        }
     }
 
     [Fact]
@@ -64,6 +72,11 @@ public class ServicesTests
             Assert.Equal("Astrid the Wise [#FF9600]", Seen(looks[2], "row1Name"));
             Assert.Contains("\"playerName\":\"Astrid the Wise\"", player.PrefsText);
             Assert.Equal("Astrid the Wise", JsonNode.Parse(File.ReadAllText(player.settings["GAME_LEADERBOARD"]))["me"]["playerName"].ToString());
+        }
+        using (var player = Veteran())
+        {
+            player.Play("wait 4", "tap openRating", "tap nameEdit", "type nameInput Ulf \"the\" \\o/", "tap nameAccept", "quit");
+            Assert.Equal("Ulf \"the\" \\o/", JsonNode.Parse(File.ReadAllText(player.settings["GAME_LEADERBOARD"]))["me"]["playerName"].ToString());
         }
     }
 

@@ -9,7 +9,7 @@ using static Player;
 public class TutorialTests
 {
     // Each step's taps, then a second so the next step's camera move ends.
-    static readonly string[][] steps =
+    internal static readonly string[][] steps =
     {
         new[] { "tap yarlHut", "tap buildBuy" },
         new[] { "tap woodHut", "tap buildBuy" },
