@@ -40,28 +40,23 @@ public class BuildPopupControl : PopupControl
     {
         base.OnEnable();         // Subscribe to close button in view 
 
-        // Each close of this popup is followed by the ad call.
-        visibilityChanged += (bool isVisible) => 
-        {
-            if(!isVisible)
-            {
-                InterstitialManager.ShowBeggar();
-            }
-        };
+        visibilityChanged += OnVisibilityChanged;
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();        // Unsubscribe to close button in view
 
-        // This lambda is a new delegate, so removing it does not detach the one added in OnEnable.
-        visibilityChanged -= (bool isVisible) => 
+        visibilityChanged -= OnVisibilityChanged;
+    }
+
+    // Each close of this popup is followed by the ad call.
+    void OnVisibilityChanged(bool isVisible)
+    {
+        if(!isVisible)
         {
-            if(!isVisible)
-            {
-                InterstitialManager.ShowBeggar();
-            }
-        };
+            InterstitialManager.ShowBeggar();
+        }
     }
     #endregion
 }

@@ -145,16 +145,18 @@ public class CustomAnalyt : MonoBehaviour {
 public class CustomButton : UnityEngine.UI.Button
 {
     /// <summary>
-    /// Not calling base.OnEnable skips Selectable's own enable work; the listener is re-added on
-    /// each enable and removed on disable.
+    /// Selectable's own enable work runs first; the listener is re-added on each enable and
+    /// removed on disable.
     /// </summary>
     protected override void OnEnable()
     {
+        base.OnEnable();
         onClick.AddListener(PlayTapSound);
     }
 
     protected override void OnDisable()
     {
+        base.OnDisable();
         onClick.RemoveListener(PlayTapSound);
     }
 

@@ -15,7 +15,8 @@ public class InfluenceMessage : MonoBehaviour
     public void Send(string messageString, Transform newParent)
     {
         // Reset first so the label starts invisible at the new parent's origin before the tweens
-        // run.
+        // run; the tweens of its last send stop here.
+        LeanTween.cancel(gameObject);
         ToOriginal(messageString, newParent);
         LeanTween.value(gameObject, ChangeScale, 0, 1, 2).setEaseOutQuart();
         // Fades in over 1 s, then out over 2 s, so the whole fade lasts 3 s and ends with the 3 s

@@ -107,15 +107,7 @@ public class InfoPopupControl : PopupControl
         base.OnEnable();         // Subscribe to close button in view
         view.upgradeButtonClick += ShowUpgradePopup;
 
-        // Closing detaches from the hut so hidden popups stop reacting to its updates.
-        visibilityChanged += (bool isVisible) => 
-        {
-            if(!isVisible)
-            {
-                prodControl = null;
-                InterstitialManager.ShowBeggar();
-            }
-        };
+        visibilityChanged += OnVisibilityChanged;
     }
 
     protected override void OnDisable()
@@ -123,15 +115,17 @@ public class InfoPopupControl : PopupControl
         base.OnDisable();        // Unsubscribe to close button in view
         view.upgradeButtonClick -= ShowUpgradePopup;
 
-        // A new lambda instance, so this removal does not match the one added above.
-        visibilityChanged -= (bool isVisible) => 
+        visibilityChanged -= OnVisibilityChanged;
+    }
+
+    // Closing detaches from the hut so hidden popups stop reacting to its updates.
+    void OnVisibilityChanged(bool isVisible)
+    {
+        if(!isVisible)
         {
-            if(!isVisible)
-            {
-                prodControl = null;
-                InterstitialManager.ShowBeggar();
-            }
-        };
+            prodControl = null;
+            InterstitialManager.ShowBeggar();
+        }
     }
     #endregion
 }

@@ -26,12 +26,7 @@ public class NameEditorControl : PopupControl
         view.editButtonClick += ShowPanel;                    // subscribe to edit button from view
         view.acceptButtonClick += SaveNewName;
         
-        // Closing the rating panel also closes the editor.
-        RatingPanelControl.instance.visibilityChanged += (bool isVisible) => 
-        {
-            if(!isVisible)
-                Hide();
-        };
+        RatingPanelControl.instance.visibilityChanged += OnRatingVisibilityChanged;
 
     }
 
@@ -42,12 +37,14 @@ public class NameEditorControl : PopupControl
         view.editButtonClick -= ShowPanel;                    // unsubscribe from edit button in view
         view.acceptButtonClick -= SaveNewName;
 
-        // A new lambda, so it does not remove the handler added in OnEnable.
-        RatingPanelControl.instance.visibilityChanged -= (bool isVisible) => 
-        {
-            if(!isVisible)
-                Hide();
-        };
+        RatingPanelControl.instance.visibilityChanged -= OnRatingVisibilityChanged;
+    }
+
+    // Closing the rating panel also closes the editor.
+    void OnRatingVisibilityChanged(bool isVisible)
+    {
+        if(!isVisible)
+            Hide();
     }
     #endregion
 

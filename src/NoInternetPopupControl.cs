@@ -12,36 +12,26 @@ public class NoInternetPopupControl : PopupControl
   protected override void OnEnable()
   {
     base.OnEnable();
-    visibilityChanged += isVisible =>
-    {
-      if (!isVisible)
-      {
-        CustomAnalyt.VideoCall("noInternetClose");
-
-        InterstitialManager.ShowInterstitial();
-      }
-      else
-      {
-        CustomAnalyt.NoInternet();
-      }
-    };
+    visibilityChanged += OnVisibilityChanged;
   }
 
   protected override void OnDisable()
   {
     base.OnDisable();
-    visibilityChanged -= isVisible =>
-    {
-      if (!isVisible)
-      {
-        CustomAnalyt.VideoCall("noInternetClose");
+    visibilityChanged -= OnVisibilityChanged;
+  }
 
-        InterstitialManager.ShowInterstitial();
-      }
-      else
-      {
-        CustomAnalyt.NoInternet();
-      }
-    };
+  void OnVisibilityChanged(bool isVisible)
+  {
+    if (!isVisible)
+    {
+      CustomAnalyt.VideoCall("noInternetClose");
+
+      InterstitialManager.ShowInterstitial();
+    }
+    else
+    {
+      CustomAnalyt.NoInternet();
+    }
   }
 }

@@ -10,19 +10,17 @@ public class OpenRatingButton : CustomButton
     protected override void OnEnable()
     {
         base.OnEnable();
-        onClick.AddListener(() => 
-        {
-            RatingPanelControl.instance.ShowPanel();
-        });
+        onClick.AddListener(ShowRatingPanel);
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        // A new lambda, so this removes nothing added in OnEnable.
-        onClick.RemoveListener(() => 
-        {
-            RatingPanelControl.instance.ShowPanel();
-        });
+        onClick.RemoveListener(ShowRatingPanel);
+    }
+
+    void ShowRatingPanel()
+    {
+        RatingPanelControl.instance.ShowPanel();
     }
 }

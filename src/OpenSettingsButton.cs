@@ -8,16 +8,17 @@ public class OpenSettingsButton : CustomButton
 	protected override void OnEnable()
 	{
 		base.OnEnable();
-		onClick.AddListener(delegate {
-			SettingsPanelControl.instance.Show();
-		});
+		onClick.AddListener(ShowSettings);
 	}
 
 	protected override void OnDisable()
 	{
 		base.OnDisable();
-		onClick.RemoveListener(delegate {
-			SettingsPanelControl.instance.Show();
-		});
+		onClick.RemoveListener(ShowSettings);
+	}
+
+	private void ShowSettings()
+	{
+		SettingsPanelControl.instance.Show();
 	}
 }

@@ -26,13 +26,7 @@ public class RatingPanelControl : PopupControl
 		base.OnEnable();
 		view.tryAgainButtonClick += TryAgain;
 
-		visibilityChanged += delegate(bool isVisible) 
-		{
-			if(isVisible == false)
-			{
-				InterstitialManager.ShowBeggar();
-			}
-		};
+		visibilityChanged += OnVisibilityChanged;
 	}
 
 	protected override void OnDisable()
@@ -40,13 +34,15 @@ public class RatingPanelControl : PopupControl
 		base.OnDisable();
 		view.tryAgainButtonClick -= TryAgain;
 
-		visibilityChanged -= delegate(bool isVisible) 
+		visibilityChanged -= OnVisibilityChanged;
+	}
+
+	private void OnVisibilityChanged(bool isVisible)
+	{
+		if(isVisible == false)
 		{
-			if(isVisible == false)
-			{
-				InterstitialManager.ShowBeggar();
-			}
-		};
+			InterstitialManager.ShowBeggar();
+		}
 	}
 
 	public void ShowPanel()

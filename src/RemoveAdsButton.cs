@@ -16,11 +16,7 @@ public class RemoveAdsButton : CustomButton
     InterstitialManager.bannerDisabled.AddListener(DisableButton);
 
     base.OnEnable();
-    onClick.AddListener(() => {
-      CustomAnalyt.PurchCall("No Ads", parentName);
-      IAP.instance.Buy("No Ads");
-    }
-    );
+    onClick.AddListener(BuyNoAds);
   }
 
   protected override void OnDisable()
@@ -28,11 +24,13 @@ public class RemoveAdsButton : CustomButton
     InterstitialManager.bannerDisabled.RemoveListener(DisableButton);
 
     base.OnDisable();
-    onClick.RemoveListener(() => {
-      CustomAnalyt.PurchCall("No Ads", parentName);
-      IAP.instance.Buy("No Ads");
-    }
-    );
+    onClick.RemoveListener(BuyNoAds);
+  }
+
+  void BuyNoAds()
+  {
+    CustomAnalyt.PurchCall("No Ads", parentName);
+    IAP.instance.Buy("No Ads");
   }
 
   void DisableButton()

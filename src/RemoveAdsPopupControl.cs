@@ -18,33 +18,25 @@ public class RemoveAdsPopupControl : PopupControl
   protected override void OnEnable()
   {
     base.OnEnable();
-    visibilityChanged += isVisible =>
-    {
-      if (isVisible)
-      {
-        StartCounter();
-      }
-      else
-      {
-        StopCounter();
-      }
-    };
+    visibilityChanged += OnVisibilityChanged;
   }
 
   protected override void OnDisable()
   {
     base.OnDisable();
-    visibilityChanged -= isVisible =>
+    visibilityChanged -= OnVisibilityChanged;
+  }
+
+  void OnVisibilityChanged(bool isVisible)
+  {
+    if (isVisible)
     {
-      if (isVisible)
-      {
-        StartCounter();
-      }
-      else
-      {
-        StopCounter();
-      }
-    };
+      StartCounter();
+    }
+    else
+    {
+      StopCounter();
+    }
   }
   
   IEnumerator Counter()

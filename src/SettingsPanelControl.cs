@@ -15,22 +15,20 @@ public class SettingsPanelControl : PopupControl
 	protected override void OnEnable()
 	{
 		base.OnEnable();
-		visibilityChanged += delegate(bool isVisible) {
-			if(isVisible == false)
-			{
-				InterstitialManager.ShowBeggar();
-			}
-		};
+		visibilityChanged += OnVisibilityChanged;
 	}
 		
 	protected override void OnDisable()
 	{
 		base.OnDisable();
-		visibilityChanged -= delegate(bool isVisible) {
-			if(isVisible == false)
-			{
-				InterstitialManager.ShowBeggar();
-			}
-		};
+		visibilityChanged -= OnVisibilityChanged;
+	}
+
+	private void OnVisibilityChanged(bool isVisible)
+	{
+		if(isVisible == false)
+		{
+			InterstitialManager.ShowBeggar();
+		}
 	}
 }

@@ -37,28 +37,25 @@ public class TutorialPanelControl : PopupControl
 
 		// Any change to the build popup hides the speech bubble; the upgrade popup moves it to the
 		// top or bottom.
-		BuildPopupControl.instance.visibilityChanged += delegate(bool isVisible) {
-			view.HideSpeechText();
-		};
+		BuildPopupControl.instance.visibilityChanged += OnBuildPopupVisibilityChanged;
 
-		UpgradePopupControl.instance.visibilityChanged += delegate(bool isVisible) {
-			view.MoveSpeech(isVisible);
-		};
+		UpgradePopupControl.instance.visibilityChanged += view.MoveSpeech;
 	}
 
 	public void FinishTutorial()
 	{
 		CustomAnalyt.TutorialFinished ();
 
-		BuildPopupControl.instance.visibilityChanged -= delegate(bool isVisible) {
-			view.HideSpeechText();
-		};
+		BuildPopupControl.instance.visibilityChanged -= OnBuildPopupVisibilityChanged;
 
-		UpgradePopupControl.instance.visibilityChanged -= delegate(bool isVisible) {
-			view.MoveSpeech(isVisible);
-		};
+		UpgradePopupControl.instance.visibilityChanged -= view.MoveSpeech;
 
 		Destroy(gameObject);
+	}
+
+	private void OnBuildPopupVisibilityChanged(bool isVisible)
+	{
+		view.HideSpeechText();
 	}
 
 	private void DestroyTutorial()

@@ -24,6 +24,8 @@ public class TutorialStep : MonoBehaviour
 	public float delayBeforeNext;
 
 	private bool itWas;
+	// The listener added to each button to click, so the same one can be removed.
+	private Dictionary<Button, UnityAction> clickListeners = new Dictionary<Button, UnityAction>();
 
 	public delegate void TutorialCompleted();
 	public static event TutorialCompleted tutorialCompleted = delegate {
@@ -39,7 +41,7 @@ public class TutorialStep : MonoBehaviour
 		// itWas makes the step finish only once, even if a click comes in after the list is empty.
 		if(!itWas)
 		{
-			btn.onClick.RemoveListener(()=>RemoveButFromList(btn));
+			btn.onClick.RemoveListener(clickListeners[btn]);
 
 			needToClick.Remove(btn);
 
@@ -105,7 +107,8 @@ public class TutorialStep : MonoBehaviour
 		foreach(Button b in needToClick)
 		{
 			Button btn = b;
-			btn.onClick.AddListener(()=>RemoveButFromList(btn));
+			clickListeners[btn] = ()=>RemoveButFromList(btn);
+			btn.onClick.AddListener(clickListeners[btn]);
 		}
 	
 		TutorialPanelControl.instance.ShowSpeechText (stepNumber);

@@ -52,28 +52,23 @@ public class UpgradePopupControl : PopupControl
     {
         base.OnEnable();         // Subscribe to close button in view 
 
-        // Opening hides the info popup so only one stays on screen; closing calls the ad.
-        visibilityChanged += (bool isVisible) => 
-        {
-            if(isVisible)
-                InfoPopupControl.instance.Hide();
-            else
-                InterstitialManager.ShowBeggar();
-        };
+        visibilityChanged += OnVisibilityChanged;
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();        // Unsubscribe to close button in view
 
-        // A new lambda, so this does not detach the handler added in OnEnable.
-        visibilityChanged -= (bool isVisible) => 
-        {
-            if(isVisible)
-                InfoPopupControl.instance.Hide();
-            else
-                InterstitialManager.ShowBeggar();
-        };
+        visibilityChanged -= OnVisibilityChanged;
+    }
+
+    // Opening hides the info popup so only one stays on screen; closing calls the ad.
+    void OnVisibilityChanged(bool isVisible)
+    {
+        if(isVisible)
+            InfoPopupControl.instance.Hide();
+        else
+            InterstitialManager.ShowBeggar();
     }
     #endregion
 }

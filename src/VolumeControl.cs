@@ -179,12 +179,14 @@ public class VolumeControl : MonoBehaviour
     public void OnOpenSoundPanel()
     {
         // Toggle first, slider second: turning the toggle on may move the slider to the remembered
-        // volume, and the slider line then overwrites that with the real current volume.
-        soundToggle.isOn = NTSound.volume != 0;
-        soundSlider.value = NTSound.volume;
+        // volume, and the slider line then puts back the real volume, read before the toggle.
+        float soundVolume = NTSound.volume;
+        soundToggle.isOn = soundVolume != 0;
+        soundSlider.value = soundVolume;
 
-        musicToggle.isOn = NTMusic.volume != 0;
-        musicSlider.value = NTMusic.volume;
+        float musicVolume = NTMusic.volume;
+        musicToggle.isOn = musicVolume != 0;
+        musicSlider.value = musicVolume;
     }
     #endregion
 

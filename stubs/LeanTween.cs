@@ -70,6 +70,9 @@ public static class LeanTween
         return Add(rectTrans.gameObject, time, t => graphic.color = new Color(graphic.color.r, graphic.color.g, graphic.color.b, Lerp(from, to, t)));
     }
 
+    /// <summary>Stops every tween of the object where it is, with no completion call.</summary>
+    public static void cancel(GameObject gameObject) { tweens.RemoveAll(t => t.target == gameObject); }
+
     /// <summary>Called by the engine once a frame; tweens of destroyed objects are dropped.</summary>
     internal static void Update(float deltaTime)
     {

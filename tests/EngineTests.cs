@@ -125,6 +125,39 @@ public class EngineTests
     }
 
     [Fact]
+    public void PopupsButtonsAndSoundsEnabledAgainOrCopiedActOnceATouch()
+    {
+        Action<string> offAndOn = name =>
+        {
+            for (int i = 0; i < 2; i++) { Named(name).SetActive(false); Named(name).SetActive(true); }
+        };
+        Launch(true, 1);
+        Engine.Run(1);
+        var offer = Named("removeAdsPopup").GetComponent<RemoveAdsPopupControl>();
+        offAndOn("removeAdsPopup");
+        Assert.Equal(1, Count(Printed(() => { offer.Hide(); offer.Show(); Engine.Run(14); }), "source=endOfCounter"));
+
+        foreach (var name in new[] { "buildPopup", "ratingPanel", "noInternetPopup", "openRating", "removeAds" }) offAndOn(name);
+        UnityEngine.Object.DestroyImmediate(new GameObject("tap", typeof(NTSound)));
+        InterstitialManager.lastInterstitialTime = Time.realtimeSinceStartup - 200;
+        var output = Printed(() =>
+        {
+            foreach (var name in new[] { "stockade", "buildClose", "openRating" }) Tap(name);
+            UnityEngine.Object.DestroyImmediate(Named("nameEditor"));
+            Tap("ratingClose");
+            Tap("removeAds");
+            NoInternetPopupControl.instance.Show();
+            Tap("noInternetClose");
+        });
+        Assert.Equal(2, Count(output, "analytics: ads.ShowBeggar"));
+        Assert.Equal(1, Count(output, "analytics: game.rating.show"));
+        Assert.Equal(1, Count(output, "analytics: purchasing.Call"));
+        Assert.Equal(1, Count(output, "analytics: ads.NoInternet"));
+        Assert.Equal(6, Count(output, "audio: tap plays once"));
+        Player.NoErrors(output);
+    }
+
+    [Fact]
     public void GameSceneReloadedDuringTheTutorialFinishesItOnce()
     {
         Launch(false, 0);
@@ -165,5 +198,19 @@ public class EngineTests
             CultureInfo.CurrentCulture = culture;
             PlayerPrefs.DeleteKey("gcc_configs");
         }
+    }
+
+    [Fact]
+    public void SettingsOpenedWithTheSoundToggleOffKeepTheSavedVolume()
+    {
+        StartAsVeteran();
+        Tap("openSettings");
+        Named("soundToggle").GetComponent<Toggle>().isOn = false;
+        Tap("settingsClose");
+        PlayerPrefs.SetFloat("sound_volume", 0.8f);
+        Tap("openSettings");
+        Assert.Equal(0.8f, NTSound.volume);
+        Assert.True(Named("soundToggle").GetComponent<Toggle>().isOn);
+        Assert.Equal(0.8f, Named("soundSlider").GetComponent<Slider>().value);
     }
 }
