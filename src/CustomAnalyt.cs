@@ -8,11 +8,11 @@ public class CustomAnalyt : MonoBehaviour {
     public static void HutBuilt(HutName _hutname)
     {
         string eventName = "game.build";
-        Dictionary<string, string> evenProperties = new Dictionary<string, string>();
+        Dictionary<string, string> eventProperties = new Dictionary<string, string>();
 
-        evenProperties.Add("name", ObjectKeys.GetHutString(_hutname));
+        eventProperties.Add("name", ObjectKeys.GetHutString(_hutname));
 
-        AnalytiAll.EventManager.LogEvent(eventName, evenProperties);
+        AnalytiAll.EventManager.LogEvent(eventName, eventProperties);
     }
 
     public static void RateUpgraded(HutName _hutname, int level)
@@ -34,14 +34,14 @@ public class CustomAnalyt : MonoBehaviour {
     static void Upgraded(HutName _hutname, int level, string type)
     {
         string eventName = "game.upgrade";
-        Dictionary<string, string> evenProperties = new Dictionary<string, string>();
+        Dictionary<string, string> eventProperties = new Dictionary<string, string>();
 
-        evenProperties.Add("name", ObjectKeys.GetHutString(_hutname));
-        evenProperties.Add("type", type);
+        eventProperties.Add("name", ObjectKeys.GetHutString(_hutname));
+        eventProperties.Add("type", type);
         // Level is sent as a string, as all event properties are strings.
-        evenProperties.Add("level", string.Empty + level);
+        eventProperties.Add("level", string.Empty + level);
 
-        AnalytiAll.EventManager.LogEvent(eventName, evenProperties);
+        AnalytiAll.EventManager.LogEvent(eventName, eventProperties);
     }
 
     // RATING
@@ -91,11 +91,11 @@ public class CustomAnalyt : MonoBehaviour {
     public static void VideoCall(string source)
     {
         string eventName = "ads.VideoCall";
-        Dictionary<string, string> evenProperties = new Dictionary<string, string>();
+        Dictionary<string, string> eventProperties = new Dictionary<string, string>();
 
-        evenProperties.Add("source", source);
+        eventProperties.Add("source", source);
 
-        AnalytiAll.EventManager.LogEvent(eventName, evenProperties);
+        AnalytiAll.EventManager.LogEvent(eventName, eventProperties);
     }
 
     public static void NoInternet()
@@ -108,32 +108,32 @@ public class CustomAnalyt : MonoBehaviour {
     public static void PurchCall(string inAppID, string callFrom)
     {
         string eventName = "purchasing.Call";
-        Dictionary<string, string> evenProperties = new Dictionary<string, string>();
+        Dictionary<string, string> eventProperties = new Dictionary<string, string>();
 
-        evenProperties.Add("inAppID", inAppID);
-        evenProperties.Add("callFrom", callFrom);
+        eventProperties.Add("inAppID", inAppID);
+        eventProperties.Add("callFrom", callFrom);
 
-        AnalytiAll.EventManager.LogEvent(eventName, evenProperties);
+        AnalytiAll.EventManager.LogEvent(eventName, eventProperties);
     }
 
     public static void PurchFail(string inAppID)
     {
         string eventName = "purchasing.Fail";
-        Dictionary<string, string> evenProperties = new Dictionary<string, string>();
+        Dictionary<string, string> eventProperties = new Dictionary<string, string>();
 
-        evenProperties.Add("inAppID", inAppID);
+        eventProperties.Add("inAppID", inAppID);
 
-        AnalytiAll.EventManager.LogEvent(eventName, evenProperties);
+        AnalytiAll.EventManager.LogEvent(eventName, eventProperties);
     }
 
     public static void PurchSuccess(string inAppID)
     {
         string eventName = "purchasing.Success";
-        Dictionary<string, string> evenProperties = new Dictionary<string, string>();
+        Dictionary<string, string> eventProperties = new Dictionary<string, string>();
 
-        evenProperties.Add("inAppID", inAppID);
+        eventProperties.Add("inAppID", inAppID);
 
-        AnalytiAll.EventManager.LogEvent(eventName, evenProperties);
+        AnalytiAll.EventManager.LogEvent(eventName, eventProperties);
     }
 
     public static void PurchRestore()

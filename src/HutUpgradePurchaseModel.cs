@@ -10,7 +10,7 @@ public class HutUpgradePurchaseModel : HutBuildPurchaseModel{
     public UpgradeType upgradeType;
     public int currLevel;
     public float currentParameterValue;
-    public float incrementParameterlValue;
+    public float incrementParameterValue;
     public GameObject hutPreview;
     public bool isSkinNew;
 
@@ -22,14 +22,14 @@ public class HutUpgradePurchaseModel : HutBuildPurchaseModel{
                           UpgradeType _upgradeType,  
                                   int _currLevel, 
                     float _currentParameterValue,
-                   float _incrementParameterlValue, 
+                   float _incrementParameterValue, 
                         GameObject _hutPreview, 
                              bool _isSkinNew): base(_hutName, _priceDic, _purchaseResult, _influenceBonus, _resourceName)
     {
         upgradeType = _upgradeType;
         currLevel = _currLevel;
         currentParameterValue = _currentParameterValue;
-        incrementParameterlValue = _incrementParameterlValue;
+        incrementParameterValue = _incrementParameterValue;
         hutPreview = _hutPreview;
         isSkinNew = _isSkinNew;
     }

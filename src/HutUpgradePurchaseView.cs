@@ -60,12 +60,12 @@ public class HutUpgradePurchaseView : HutPurchaseView {
             {
                 // Capacity and rate are formatted with different ConvertNumberToString flags.
                 currParameterText.text = Words.GetWords("capacity") + ": " + NumbersConverter.ConvertNumberToString(_model.currentParameterValue, true);
-                nextParameterText.text = Words.GetWords("nextLevel") + ": <color=#a0fe5cff> +" + NumbersConverter.ConvertNumberToString(_model.incrementParameterlValue, true) + "</color>";
+                nextParameterText.text = Words.GetWords("nextLevel") + ": <color=#a0fe5cff> +" + NumbersConverter.ConvertNumberToString(_model.incrementParameterValue, true) + "</color>";
             }
             else
             {
                 currParameterText.text = Words.GetWords("rate") + ": " + NumbersConverter.ConvertNumberToString(_model.currentParameterValue, false);
-                nextParameterText.text = Words.GetWords("nextLevel") + ": <color=#a0fe5cff> +" + NumbersConverter.ConvertNumberToString(_model.incrementParameterlValue, false) + "</color>";
+                nextParameterText.text = Words.GetWords("nextLevel") + ": <color=#a0fe5cff> +" + NumbersConverter.ConvertNumberToString(_model.incrementParameterValue, false) + "</color>";
             }
         }
 

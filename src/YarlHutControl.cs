@@ -47,7 +47,7 @@ public class YarlHutControl : DecorativeHutControl {
 
     Coroutine productionCor;
 
-    public event InfluenceAdd influnceAdd = (float a) => { };
+    public event InfluenceAdd influenceAdd = (float a) => { };
 
     protected override void Awake()
     {
