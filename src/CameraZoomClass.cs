@@ -109,8 +109,8 @@ public class CameraZoomClass : MonoBehaviour
 				Touch(2);
 				
 				// Position minus deltaPosition gives each finger's position in the previous frame.
-				Vector2 firstDivLast = (touchZero.position - touchZero.deltaPosition) - (touchOne.position - touchOne.deltaPosition);
-				var prevTouchDeltaMag = firstDivLast.magnitude;
+				Vector2 prevTouchDelta = (touchZero.position - touchZero.deltaPosition) - (touchOne.position - touchOne.deltaPosition);
+				var prevTouchDeltaMag = prevTouchDelta.magnitude;
 
 				var touchDeltaMag = (touchZero.position - touchOne.position).magnitude;
 				

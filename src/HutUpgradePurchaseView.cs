@@ -77,9 +77,9 @@ public class HutUpgradePurchaseView : HutPurchaseView {
         preview.anchoredPosition = Vector2.zero;
         // Fit the preview inside its parent while keeping its aspect; for a 200x100 parent and a
         // 100x100 prefab the scale is min(2, 1) = 1.
-        float scaleDel = Mathf.Min(previewParent.rect.width / preview.rect.width, previewParent.rect.height / preview.rect.height);
+        float fitScale = Mathf.Min(previewParent.rect.width / preview.rect.width, previewParent.rect.height / preview.rect.height);
        
-        preview.localScale = scaleDel * Vector3.one;
+        preview.localScale = fitScale * Vector3.one;
 
         nextStageArrow.SetActive(_model.isSkinNew);
     }

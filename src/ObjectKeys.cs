@@ -80,9 +80,9 @@ public sealed class ObjectKeys
         return stringHutTypeDic[str];
     }
 
-    public static string GetTypeString(HutType rn)
+    public static string GetTypeString(HutType ht)
     {
-        return hutTypeStringDic[rn];
+        return hutTypeStringDic[ht];
     }
 
     // keys for ResourceName

@@ -23,7 +23,7 @@ public class TutorialStep : MonoBehaviour
 	public TutorialStep nextStep;
 	public float delayBeforeNext;
 
-	private bool itWas;
+	private bool isFinished;
 	// The listener added to each button to click, so the same one can be removed.
 	private Dictionary<Button, UnityAction> clickListeners = new Dictionary<Button, UnityAction>();
 
@@ -38,8 +38,8 @@ public class TutorialStep : MonoBehaviour
 
 	private void RemoveButFromList(Button btn)
 	{
-		// itWas makes the step finish only once, even if a click comes in after the list is empty.
-		if(!itWas)
+		// isFinished makes the step finish only once, even if a click comes in after the list is empty.
+		if(!isFinished)
 		{
 			btn.onClick.RemoveListener(clickListeners[btn]);
 
@@ -49,7 +49,7 @@ public class TutorialStep : MonoBehaviour
 			{
 				TutorialPanelControl.instance.HideSpeechText();
 
-				itWas = true;
+				isFinished = true;
 				// The step result waits delayBeforeNext seconds after the last required click.
 				Invoke("StepResult", delayBeforeNext);
 			}
