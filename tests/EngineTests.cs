@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 and 20 in this process: a completed purchase, which only a test may make, and the small
+/// In this process: a completed purchase, which only a test may make, and the small
 /// helpers; and what no typed command reaches: objects enabled again, a scene reloaded, another
 /// device language. Tests of this class share the engine, so they run one at a time.
 /// </summary>

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Player;
 
-/// <summary>Jobs 10 to 17 and 19: leaderboard, name, settings, ads, internet, camera, sound and analytics.</summary>
+/// <summary>The leaderboard, name, settings, ads, internet, camera, sound and analytics.</summary>
 public class ServicesTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.IO;
 using SimpleJSON;
 using Xunit;
 
-/// <summary>Job 21: SimpleJSON turns any JSON text into a node tree.</summary>
+/// <summary>SimpleJSON turns any JSON text into a node tree.</summary>
 public class SimpleJsonTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using Xunit;
 using static Player;
 
-/// <summary>Job 1: the start scene.</summary>
+/// <summary>The start scene.</summary>
 public class StartSceneTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using System.Text.Json;
 using Xunit;
 using static Player;
 
-/// <summary>Job 3: the tutorial leads a new player through nine steps.</summary>
+/// <summary>The tutorial leads a new player through nine steps.</summary>
 public class TutorialTests
 {
     // Each step's taps, then a second so the next step's camera move ends.

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Player;
 
-/// <summary>Jobs 2, 4 to 9 and 18: the village, its huts and its stock.</summary>
+/// <summary>The village, its huts and its stock.</summary>
 public class VillageTests
 {
     [Fact]
